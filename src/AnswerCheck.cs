@@ -418,7 +418,7 @@ public class AnswerCheck : MonoBehaviour
                             }
                             else
                             {
-                                Vector2[] adjacentChar = GetAdjacentNodeIndexes(selectedAnswerList[selectedAnswerList.Count - 1].gameObject.GetComponent<BoxMatrix>().i,
+                                adjacentChar = GetAdjacentNodeIndexes(selectedAnswerList[selectedAnswerList.Count - 1].gameObject.GetComponent<BoxMatrix>().i,
                                            selectedAnswerList[selectedAnswerList.Count - 1].gameObject.GetComponent<BoxMatrix>().j);
                                 for (int j = 0; j < adjacentChar.Length; j++)
                                 {

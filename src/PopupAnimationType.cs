@@ -1,0 +1,5 @@
+public enum PopupAnimationType
+{
+    NONE,
+    PIMPOM
+}
