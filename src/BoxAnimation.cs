@@ -244,6 +244,7 @@ public class BoxAnimation : MonoBehaviour
 
     void CallinfScalingFont()
     {
+        StartCoroutine("ScalingFont");
     }
     IEnumerator ScalingFont()
     {

@@ -70,7 +70,21 @@ public class HintPopUpController : MonoBehaviour
         // The video count is only read here; the day check that resets it runs when the video
         // button is pressed.
         rewardedVideoPressed = PlayerPrefs.GetInt("isRewardedVideoPressed");
-
+        AdmobAdController.Instance.OnRewarded += OnRewardedVideoWatched;
+    }
+    void OnDisable()
+    {
+        AdmobAdController.Instance.OnRewarded -= OnRewardedVideoWatched;
+    }
+    /// <summary>
+    /// A video watched to the end gives one hint and counts towards today's five.
+    /// </summary>
+    void OnRewardedVideoWatched(object sender, System.EventArgs e)
+    {
+        PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 1);
+        rewardedVideoPressed++;
+        PlayerPrefs.SetInt("isRewardedVideoPressed", rewardedVideoPressed);
+        NotificationBar.SharedNotificationBar.ShowNotification("You received 1 hint!", null);
     }
     public void PressFbButton()
     {

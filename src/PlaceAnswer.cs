@@ -313,6 +313,7 @@ public class PlaceAnswer : MonoBehaviour
 			}
 
 		}
+		QuestionHeader.transform.Find ("BlockForText").GetComponent<Text> ().text = blockString;
 		string defaultString = string.Empty;
 		for (int g = 0; g < QuestionHeader.transform.Find ("BlockForText").GetComponent<Text> ().text.Length; g++) {
 			defaultString = defaultString + " ";

@@ -311,6 +311,23 @@ public class TweenUtility
 
     public static void SpriteAnimation(MonoBehaviour tweener, SpriteRenderer tweenable, ICollection<Sprite> frames, Action OnComplete)
     {
+        tweener.StartCoroutine(SharedUtility.SpriteAnimationCo(tweenable, frames, OnComplete));
+    }
+
+    /// <summary>
+    /// Shows each frame for one game frame, in order, on the given tweener.
+    /// </summary>
+    IEnumerator SpriteAnimationCo(SpriteRenderer tweenable, ICollection<Sprite> frames, Action OnComplete)
+    {
+        foreach (Sprite frame in frames)
+        {
+            tweenable.sprite = frame;
+            yield return null;
+        }
+        if (OnComplete != null)
+        {
+            OnComplete();
+        }
     }
 
     public static void RepeatAction(MonoBehaviour tweener, Transform tweenable, IEnumerator action, int repeatCount, Action OnComplete)
@@ -322,20 +339,26 @@ public class TweenUtility
         }
         behaviour.gameObject.SetActive(true);
 
-        behaviour.StartCoroutine(SharedUtility.RepeatActionCo(tweener, tweenable, action, repeatCount, OnComplete));
+        behaviour.StartCoroutine(SharedUtility.RepeatActionCo(behaviour, tweener, tweenable, action, repeatCount, OnComplete));
     }
 
     /// <summary>
     /// Each pass of `action` runs on the given `tweener`, not on the pooled runner. Each pass
-    /// finishes before it is counted.
+    /// finishes before it is counted. At the end the pooled runner is handed back, as the other
+    /// tweens do.
     /// </summary>
-    IEnumerator RepeatActionCo(MonoBehaviour tweener, Transform tweenable, IEnumerator action, int repeatCount, Action OnComplete)
+    IEnumerator RepeatActionCo(MonoBehaviour runner, MonoBehaviour tweener, Transform tweenable, IEnumerator action, int repeatCount, Action OnComplete)
     {
         int count = 0;
         while (count < repeatCount)
         {
             yield return tweener.StartCoroutine(action);
             count++;
+        }
+        runner.gameObject.SetActive(false);
+        if (OnComplete != null)
+        {
+            OnComplete();
         }
     }
 }
