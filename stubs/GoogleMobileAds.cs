@@ -28,23 +28,17 @@ namespace GoogleMobileAds.Api
 
         static BannerView() { UnityEngine.Engine.Resetting += () => All.Clear(); }
 
-        public bool Loaded { get; private set; }
-        /// <summary>Show was called and Hide not called since.</summary>
-        public bool Shown { get; private set; }
-        public bool Hidden { get; private set; }
-        public bool Destroyed { get; private set; }
-        /// <summary>Loaded, shown, not hidden and not destroyed: on screen.</summary>
-        public bool IsShowing { get { return Loaded && Shown && !Hidden && !Destroyed; } }
+        bool loaded, shown, destroyed;
 
-        /// <summary>Whether any banner is on screen.</summary>
-        public static bool AnyShowing { get { return All.Exists(b => b.IsShowing); } }
+        /// <summary>Whether any banner is on screen: loaded, shown and not hidden or destroyed since.</summary>
+        public static bool AnyShowing { get { return All.Exists(b => b.loaded && b.shown && !b.destroyed); } }
 
         public BannerView(string adUnitId, AdSize adSize, AdPosition position) { All.Add(this); }
 
-        public void LoadAd(AdRequest request) { if (!Destroyed) Loaded = true; }
-        public void Show() { Shown = true; Hidden = false; }
-        public void Hide() { Shown = false; Hidden = true; }
-        public void Destroy() { Destroyed = true; }
+        public void LoadAd(AdRequest request) { loaded = true; }
+        public void Show() { shown = true; }
+        public void Hide() { shown = false; }
+        public void Destroy() { destroyed = true; }
     }
 
     public sealed class InterstitialAd

@@ -1,9 +1,8 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Security): the store. No
 // network and no payments: Initialize answers at once with every product the builder added, no price is
-// made up (empty unless the host sets one in UnityPurchasing.Prices), and every purchase is declined
+// made up (every price is empty), and every purchase is declined
 // unless the host sets UnityPurchasing.Pays. Apple restore finds nothing; receipts are never decoded.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -48,18 +47,8 @@ namespace UnityEngine.Purchasing
     public static class AppleAppStore { public const string Name = "AppleAppStore"; }
     public static class GooglePlay { public const string Name = "GooglePlay"; }
 
-    /// <summary>Store-specific product ids, by store name.</summary>
-    public sealed class IDs : IEnumerable
-    {
-        internal readonly Dictionary<string, string> byStore = new Dictionary<string, string>();
-
-        public void Add(string id, params string[] stores)
-        {
-            foreach (string store in stores) byStore[store] = id;
-        }
-
-        public IEnumerator GetEnumerator() { return byStore.GetEnumerator(); }
-    }
+    /// <summary>Store-specific product ids, by id.</summary>
+    public sealed class IDs : Dictionary<string, string> { }
 
     public sealed class StandardPurchasingModule
     {
@@ -84,18 +73,12 @@ namespace UnityEngine.Purchasing
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) { return AddProduct(id, type, null); }
 
-        /// <summary>The store-specific id is the one for the store of Application.platform, else id.</summary>
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            bool apple = Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.OSXPlayer;
-            string storeId;
-            if (storeIDs == null || !storeIDs.byStore.TryGetValue(apple ? AppleAppStore.Name : GooglePlay.Name, out storeId)) storeId = id;
-            string price;
-            if (!UnityPurchasing.Prices.TryGetValue(id, out price)) price = "";
             products.all.Add(new Product
             {
-                definition = new ProductDefinition { id = id, storeSpecificId = storeId },
-                metadata = new ProductMetadata { localizedPriceString = price }
+                definition = new ProductDefinition { id = id, storeSpecificId = id },
+                metadata = new ProductMetadata { localizedPriceString = "" }
             });
             return this;
         }
@@ -135,12 +118,10 @@ namespace UnityEngine.Purchasing
     {
         /// <summary>Host switch: when true a purchase is paid (ProcessPurchase) instead of declined.</summary>
         public static bool Pays;
-        /// <summary>Host-set localized prices by product id, read when a product is added; none by default.</summary>
-        public static readonly Dictionary<string, string> Prices = new Dictionary<string, string>();
 
         static UnityPurchasing()
         {
-            Engine.Resetting += () => { Pays = false; Prices.Clear(); };
+            Engine.Resetting += () => Pays = false;
         }
 
         sealed class Controller : IStoreController

@@ -94,6 +94,6 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
-        Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Error: "));
+        Assert.True(Engine.ErrorCount == 0, string.Join("\n", Engine.Log));
     }
 }

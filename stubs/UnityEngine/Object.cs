@@ -31,8 +31,6 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        public override string ToString() { return name; }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             GameObject go = original as GameObject ?? (original as Component).gameObject;
