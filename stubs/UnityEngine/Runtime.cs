@@ -113,13 +113,13 @@ namespace UnityEngine
             }
         }
 
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(position, Vector3.forward); }
+        /// <summary>A screen point is a world point; the ray looks along z.</summary>
+        public Ray ScreenPointToRay(Vector3 position) { return new Ray { origin = position }; }
     }
 
     public struct Ray
     {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
+        public Vector3 origin;
     }
 
     public struct RaycastHit
