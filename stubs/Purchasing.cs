@@ -1,14 +1,14 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Security): the store. No
 // network and no payments: Initialize answers at once with every product the builder added, no price is
 // made up (every price is empty), and every purchase is declined
-// unless the host sets UnityPurchasing.Pays. Apple restore finds nothing; receipts are never decoded.
+// unless a test's own call sets UnityPurchasing.Pays. Apple restore finds nothing; receipts are never decoded.
 using System;
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined }
     public enum InitializationFailureReason { }
 
@@ -93,7 +93,6 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
         PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
     }
@@ -116,7 +115,7 @@ namespace UnityEngine.Purchasing
 
     public static class UnityPurchasing
     {
-        /// <summary>Host switch: when true a purchase is paid (ProcessPurchase) instead of declined.</summary>
+        /// <summary>Set only by a test's own call: when true a purchase is paid (ProcessPurchase) instead of declined.</summary>
         public static bool Pays;
 
         static UnityPurchasing()

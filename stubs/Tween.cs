@@ -7,7 +7,7 @@ using UnityEngine;
 
 public class Tween
 {
-    public enum TweenStyle { EaseOut, Linear }
+    public enum TweenStyle { EaseOut }
     public enum LoopType { None }
     public delegate void OnTweenFinished();
 
@@ -17,16 +17,14 @@ public class Tween
 
     readonly Transform target;
     readonly Axis axis;
-    readonly TweenStyle style;
     readonly float from, to, durationMs;
     readonly bool isLocal;
     OnTweenFinished onFinished;
 
-    Tween(Transform target, Axis axis, TweenStyle style, float from, float to, float durationMs, bool isLocal)
+    Tween(Transform target, Axis axis, float from, float to, float durationMs, bool isLocal)
     {
         this.target = target;
         this.axis = axis;
-        this.style = style;
         this.from = from;
         this.to = to;
         this.durationMs = durationMs;
@@ -37,22 +35,22 @@ public class Tween
 
     public static Tween ScaleX(Transform t, TweenStyle style, float from, float to, float durationMs, LoopType loop)
     {
-        return new Tween(t, Axis.ScaleX, style, from, to, durationMs, true);
+        return new Tween(t, Axis.ScaleX, from, to, durationMs, true);
     }
 
     public static Tween ScaleY(Transform t, TweenStyle style, float from, float to, float durationMs, LoopType loop)
     {
-        return new Tween(t, Axis.ScaleY, style, from, to, durationMs, true);
+        return new Tween(t, Axis.ScaleY, from, to, durationMs, true);
     }
 
     public static Tween PositionX(Transform t, TweenStyle style, float from, float to, float durationMs, bool isLocal, LoopType loop)
     {
-        return new Tween(t, Axis.PositionX, style, from, to, durationMs, isLocal);
+        return new Tween(t, Axis.PositionX, from, to, durationMs, isLocal);
     }
 
     public static Tween PositionY(Transform t, TweenStyle style, float from, float to, float durationMs, bool isLocal, LoopType loop)
     {
-        return new Tween(t, Axis.PositionY, style, from, to, durationMs, isLocal);
+        return new Tween(t, Axis.PositionY, from, to, durationMs, isLocal);
     }
 
     public Tween SetFinishCallback(OnTweenFinished callback)
@@ -80,7 +78,7 @@ public class Tween
     void Apply(float t)
     {
         t = Mathf.Clamp01(t);
-        float eased = style == TweenStyle.EaseOut ? 1 - (1 - t) * (1 - t) : t;
+        float eased = 1 - (1 - t) * (1 - t);
         float value = t >= 1 ? to : from + (to - from) * eased;
         if (axis == Axis.ScaleX || axis == Axis.ScaleY)
         {

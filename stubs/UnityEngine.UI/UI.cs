@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 
     public sealed class ContentSizeFitter : Behaviour
     {
-        public enum FitMode { Unconstrained, MinSize, PreferredSize }
+        public enum FitMode { MinSize }
 
         public FitMode horizontalFit;
     }
