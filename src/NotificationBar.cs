@@ -12,6 +12,7 @@ public class NotificationBar : MonoBehaviour
     public GameObject bar;
     public Text messageText;
     public float showTime = 3f;
+    IEnumerator showing;
 
     void Awake()
     {
@@ -24,7 +25,13 @@ public class NotificationBar : MonoBehaviour
     /// </summary>
     public void ShowNotification(string message, Action callback)
     {
-        StartCoroutine(Showing(message, callback));
+        // A newer message stops the earlier one's wait, so each stays up for its own showTime.
+        if (showing != null)
+        {
+            StopCoroutine(showing);
+        }
+        showing = Showing(message, callback);
+        StartCoroutine(showing);
     }
 
     IEnumerator Showing(string message, Action callback)
