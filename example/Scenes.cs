@@ -90,7 +90,7 @@ namespace Example
             controller.stageListScrollRect = list.AddComponent<ScrollRect>();
             GameObject content = Make("Content", list.transform);
             content.AddComponent<UIScrollListEffect>().scrollRect = controller.stageListScrollRect;
-            for (int s = 0; s + 1 < LoadDatabase.stageIdArray.Count; s++)
+            for (int s = 0; s < GameDataStorage.Instance.stageCount; s++)
             {
                 GameObject stage = Make("Stage" + (s + 1), content.transform);
                 stage.AddComponent<Button>();

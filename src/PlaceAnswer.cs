@@ -830,7 +830,7 @@ public class PlaceAnswer : MonoBehaviour
 
 		// Level over levelsPerStage: Level 40 with 20 per stage gives image 2.
 		int bonusImageIndex = PlayerPrefs.GetInt ("Level") / GameDataStorage.Instance.levelsPerStage;
-		if (bonusImageIndex > GameDataStorage.Instance.stageCount) {
+		if (bonusImageIndex >= GameDataStorage.Instance.stageCount) {
 			// Sets the stage image to the last if the current level is outside the data storage range.
 			bonusImageIndex = GameDataStorage.Instance.stageCount - 1;
 		}

@@ -10,13 +10,16 @@ public class DataTests
     public void EveryLevelsPatternFitsItsGridKeepsEachWordOnNeighboursAndStagesHoldTwentyLevels()
     {
         List<LoadDatabase.Question> rows = LoadDatabase.allQuestionsList;
-        Assert.Equal(6, LoadDatabase.stageIdArray.Count);
+        Assert.Equal(7, LoadDatabase.stageIdArray.Count);
         for (int s = 0; s < 5; s++)
         {
             Assert.Equal((20 * s + 1).ToString(), rows[LoadDatabase.stageIdArray[s]].level);
             Assert.Equal((20 * s + 20).ToString(), rows[LoadDatabase.stageIdArray[s + 1] - 1].level);
         }
-        Assert.Equal(rows.Count, LoadDatabase.stageIdArray[5]);
+        // One row of the next stage follows level 100: the row that its last clue looks ahead to.
+        Assert.Equal(rows.Count - 1, LoadDatabase.stageIdArray[5]);
+        Assert.Equal("101", rows[rows.Count - 1].level);
+        Assert.Equal(rows.Count, LoadDatabase.stageIdArray[6]);
         Assert.StartsWith("00,", rows[0].pattern);
         foreach (IGrouping<string, LoadDatabase.Question> level in rows.GroupBy(q => q.level))
         {

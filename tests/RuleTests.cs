@@ -99,6 +99,21 @@ public class RuleTests : GameTest
     }
 
     [Fact]
+    public void FinishingTheLastStageNamesTheNextStageFromItsRowWithTheLastStageImage()
+    {
+        Start(level: 100);
+        OpenLevel(100);
+        Solve(100);
+        string screen = Run("wait 4", "show");
+        Assert.Contains("| SATURN | StageImage=stage5", screen);
+        Assert.Contains("hints: 3, unlocked level: 101", screen);
+        Assert.Contains("achievement YOUR_STAGE_5_ACHIEVEMENT_ID 100", Social.reports);
+        screen = Run("press MainCamera PressSelectOnStageCompletionPopUp", "show");
+        Assert.Contains("Stage5: JUPITER", screen);
+        Assert.DoesNotContain("Stage6", screen);
+    }
+
+    [Fact]
     public void TheDailyPuzzleStartsTwiceADayAndAgainOnANewDay()
     {
         Start();
