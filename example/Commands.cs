@@ -195,12 +195,7 @@ namespace Example
 
         public static T Find<T>() where T : Component
         {
-            return All<T>().FirstOrDefault();
-        }
-
-        static IEnumerable<T> All<T>() where T : Component
-        {
-            return Engine.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null);
+            return Engine.Objects.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).FirstOrDefault(c => c != null);
         }
     }
 }
