@@ -203,6 +203,7 @@ namespace Example
             MakeText("TextNumber", levelComplete.transform.GetChild(1), "");
             GameObject stageComplete = MakeResultPopup("StageCompletePopup", ui.transform);
             MakeText("StageText", stageComplete.transform.GetChild(1), "");
+            MakeText("TextNumber", stageComplete.transform.GetChild(1), "");
             GameObject stageImage = Make("StageImage", stageComplete.transform.GetChild(1));
             GameObject tutorial = Make("TutorialPanel", ui.transform);
             tutorial.SetActive(false);

@@ -22,7 +22,10 @@ public class AdmobAdController : MonoBehaviour
     public string admobInterstitialIOS = "YOUR_IOS_INTERSTITIAL_AD_UNIT_ID";
     public string rewardedVideoIOS = "YOUR_IOS_REWARDED_AD_UNIT_ID";
 
-    string rewardedVideoId { get { return rewardedVideoAndroid; } }
+    string rewardedVideoId { get { return iOS ? rewardedVideoIOS : rewardedVideoAndroid; } }
+
+    // The iOS unit IDs are used on iOS devices, the Android ones everywhere else.
+    bool iOS { get { return Application.platform == RuntimePlatform.IPhonePlayer; } }
 
     private RewardBasedVideoAd rewardedVideo;
 
@@ -48,8 +51,8 @@ public class AdmobAdController : MonoBehaviour
 	{
         // Each Awake overwrites Instance, so the latest copy wins.
         Instance = this;
-        interstitial  = new InterstitialAd(admobUIDAndroid);
-        bannerView = new BannerView(admobBannerAndroid, AdSize.Banner, AdPosition.Bottom);
+        interstitial  = new InterstitialAd(iOS ? admobInterstitialIOS : admobUIDAndroid);
+        bannerView = new BannerView(iOS ? admobBannerIOS : admobBannerAndroid, AdSize.Banner, AdPosition.Bottom);
 
         RewardBasedVideoAd.Instance.OnAdLoaded += OnRewardedVideoLoaded;
         RewardBasedVideoAd.Instance.OnAdRewarded += OnRewardedVideoWatched;
@@ -119,8 +122,8 @@ public class AdmobAdController : MonoBehaviour
 	}
 
 	public void StopShowingBanner(){
-		bannerView.Destroy();
 		bannerView.Hide();
+		bannerView.Destroy();
 
         // Saving the flag makes the stop last across sessions.
         PlayerPrefs.SetInt("AdClicked", 1);

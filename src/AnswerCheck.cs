@@ -387,9 +387,9 @@ public class AnswerCheck : MonoBehaviour
                                     }
 
                                 }
-                                // levelNumber is used as a 1-based index into allQuestionsList.
-                                // ansCount becomes the length of that entry's first answer.
-                                gameObject.GetComponent<PlaceAnswer>().ansCount = LoadDatabase.allQuestionsList[GameStatic.levelNumber-1].answer[0].ToString().Length;
+                                // ansCount becomes the length of the current question's first
+                                // answer.
+                                gameObject.GetComponent<PlaceAnswer>().ansCount = LoadDatabase.allQuestionsList[GameStatic.question_id].answer[0].ToString().Length;
                                 // After trimming, the answer string is rebuilt from the remaining
                                 // tiles so that letters and tiles stay in step.
                                 answer = "";
@@ -678,9 +678,9 @@ public class AnswerCheck : MonoBehaviour
             {
                 lastObject = Hit.collider.gameObject;
             }
-            // Release handling runs only for a multi-tile selection released on a tile other than
-            // the press tile, or off the grid. All other releases go to the reset branch below.
-            if (selectedAnswerList.Count > 1 && buttonDownObject != lastObject)
+            // Release handling runs for any selection, a tap on one tile included. A release with
+            // nothing selected goes to the reset branch below.
+            if (selectedAnswerList.Count > 0)
             {
                 RaycastHit Hit2;
                 Ray ray2 = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -694,8 +694,7 @@ public class AnswerCheck : MonoBehaviour
                     if (ExistsInList(selectedAnswerList, Hit2.collider.gameObject))
                     {
                         int itemIndex = selectedAnswerList.IndexOf(Hit2.collider.gameObject);
-                        // This needs a single selected tile at index 0, which the Count > 1 guard
-                        // above does not allow.
+                        // firstTouchCount is never raised in this file, so this does not run.
                         if (itemIndex == 0 && selectedAnswerList.Count == 1 && firstTouchCount >= 1)
                         {
                             firstTouchCount = 0;
@@ -1089,9 +1088,9 @@ public class AnswerCheck : MonoBehaviour
         if (GameStatic.answersPerQuestions != null && GameStatic.answersPerQuestions.Count == GameStatic.perQuestionAnsDone)
         {
             GameStatic.perQuestionAnsDone = 0;
-            // The next entry must exist and have a numeric level. The clue advances only while
-            // that entry belongs to the same level.
-            if (int.Parse(LoadDatabase.allQuestionsList[GameStatic.question_id + 1].level) == GameStatic.levelNumber)
+            // The clue advances only while a next entry exists and belongs to the same level; it
+            // must have a numeric level.
+            if (GameStatic.question_id + 1 < LoadDatabase.allQuestionsList.Count && int.Parse(LoadDatabase.allQuestionsList[GameStatic.question_id + 1].level) == GameStatic.levelNumber)
             {
                 GameStatic.isQuestionset = false;
                 
@@ -1120,9 +1119,8 @@ public class AnswerCheck : MonoBehaviour
         {
             for (int j = 0; j < size; j++)
             {
-                // The component's boolean test is true only when the tile has no BoxCollider at
-                // all. A disabled collider still counts as present.
-                if (!gameObject.GetComponent<PlaceAnswer>().Full_Matrix_Grid[i, j].gameObject.GetComponent<BoxCollider>())
+                // A disabled collider marks a locked tile.
+                if (!gameObject.GetComponent<PlaceAnswer>().Full_Matrix_Grid[i, j].gameObject.GetComponent<BoxCollider>().enabled)
                 {
                     gameObject.GetComponent<PlaceAnswer>().Full_Matrix_Grid[i, j].gameObject.GetComponent<BoxAnimation>().isAnswered = true;
                     gameObject.GetComponent<PlaceAnswer>().Full_Matrix_Grid[i, j].gameObject.GetComponent<BoxAnimation>().isPressingHint = true;
@@ -1131,9 +1129,9 @@ public class AnswerCheck : MonoBehaviour
             }
         }
         Vector3 PrevPos = header.transform.GetChild(n).transform.position;
-        // This is an if, not a loop, so the header moves at most one step of 0.5 × deltaTime per
-        // call.
-        if (header.transform.GetChild(n + 1).gameObject.transform.position.y < PrevPos.y)
+        // The header moves up in steps of 0.5 × deltaTime until the next clue stands where this
+        // one stood.
+        while (header.transform.GetChild(n + 1).gameObject.transform.position.y < PrevPos.y)
         {
             yield return new WaitForSeconds(0.02f);
             header.transform.position = header.transform.position + new Vector3(0, 0.5f * Time.deltaTime, 0);

@@ -81,9 +81,9 @@ public class BoxAnimation : MonoBehaviour
 
         }
 
-        // A tile that is neither answered nor selected falls back to the plain sprite and
-        // 120-point black text, and may be added again.
-        if (!isAnswered && !isSelected)
+        // A tile that is neither answered, selected, hint-pressed nor collider-disabled falls back
+        // to the plain sprite and 120-point black text, and may be added again.
+        if (!isAnswered && !isSelected && !isPressingHint && !isColliderDisable)
         {
             gameObject.transform.GetComponent<Image>().sprite = originalSprite;
             gameObject.transform.GetChild(0).GetComponent<Text>().color = Color.black;

@@ -37,9 +37,8 @@ public class DailyPuzzle : MonoBehaviour
         present_day = int.Parse(present_date[1]);
         present_month = int.Parse(present_date[0]);
 
-        // Only day and month are compared, so the same date a year later does not reset the daily
-        // allowance.
-        if (present_day != PlayerPrefs.GetInt("PuzzleDay") || present_month != PlayerPrefs.GetInt("PuzzleMonth"))
+        // Day, month and year are compared, so any other date resets the daily allowance.
+        if (present_day != PlayerPrefs.GetInt("PuzzleDay") || present_month != PlayerPrefs.GetInt("PuzzleMonth") || System.DateTime.Now.Year != PlayerPrefs.GetInt("PuzzleYear"))
             PlayerPrefs.SetInt("PlayPuzzle", 0);
     }
 
@@ -81,6 +80,7 @@ public class DailyPuzzle : MonoBehaviour
 
             PlayerPrefs.SetInt("PuzzleDay", dailyPuzzle_day);
             PlayerPrefs.SetInt("PuzzleMonth", System.DateTime.Now.Month);
+            PlayerPrefs.SetInt("PuzzleYear", System.DateTime.Now.Year);
         }
     }
 

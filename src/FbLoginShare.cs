@@ -83,15 +83,10 @@ public class FbLoginShare : MonoBehaviour
         {
             Debug.Log("ShareLink Error: " + result.Error);
         }
-        else if (!String.IsNullOrEmpty(result.PostId))
-        {
-
-        }
         else
         {
 
-            // Only a successful share without a PostId grants three hints; a result with a PostId
-            // gives nothing here.
+            // A successful share grants three hints, with or without a PostId.
             PlayerPrefs.SetInt("Hint", PlayerPrefs.GetInt("Hint") + 3);
             PlayerPrefs.SetInt("isFbPressed", 1);
             HintPopUpController.fbPressed = 1;

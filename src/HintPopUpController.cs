@@ -1,3 +1,4 @@
+using System.Globalization;
 using Facebook.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -34,12 +35,13 @@ public class HintPopUpController : MonoBehaviour
         Hints50Button.transform.GetChild(1).GetComponent<Text>().text = Purchaser.instance.itemPrice[1];
         Hints100Button.transform.GetChild(1).GetComponent<Text>().text = Purchaser.instance.itemPrice[2];
         Hints250Button.transform.GetChild(1).GetComponent<Text>().text = Purchaser.instance.itemPrice[3];
-        // Only the day-of-month is kept, so a visit exactly one month later on the same date
-        // counts as the same day and the option stays marked as used.
-        currentDay = System.DateTime.Now.ToString("MM/dd/yyyy");
+        // The invariant culture keeps the "/" separators whatever the device's culture, and the
+        // whole date is kept as one number.
+        currentDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
         string[] myDateSp = currentDay.Split('/');
-        // "MM/dd/yyyy" splits as month, day, year; index 1 is the day, e.g. "03/17/2024" gives 17.
-        int currentDate = int.Parse(myDateSp[1]);
+        // "MM/dd/yyyy" splits as month, day, year, read back as yyyyMMdd, e.g. "03/17/2024" gives
+        // 20240317.
+        int currentDate = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
 
         // A missing key reads as 0, so the first visit gives a nonzero difference and takes the
         // reset branch below.
@@ -55,7 +57,8 @@ public class HintPopUpController : MonoBehaviour
         }
         else
         {
-            facebook.transform.GetChild(0).GetComponent<Image>().enabled = true;
+            fbPressed = PlayerPrefs.GetInt("isFbPressed");
+            facebook.transform.GetChild(0).GetComponent<Image>().enabled = fbPressed == 1;
         }
         if (!PlayerPrefs.HasKey("isTwitterPressed") || twitterDayCompare != 0)
         {
@@ -90,9 +93,9 @@ public class HintPopUpController : MonoBehaviour
     {
         if (MenuSceneController.isSoundOn)
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.buttonTap);
-        fbDay = System.DateTime.Now.ToString("MM/dd/yyyy");
+        fbDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
         string[] myDateSp = fbDay.Split('/');
-        fb_day = int.Parse(myDateSp[1]);
+        fb_day = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
         // The share day is stored as soon as sharing starts, before any result from the share is
         // known.
         if (!PlayerPrefs.HasKey("FacebookDay") || fbPressed == 0)
@@ -111,10 +114,10 @@ public class HintPopUpController : MonoBehaviour
 
         if (MenuSceneController.isSoundOn)
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.buttonTap);
-        twitterDay = System.DateTime.Now.ToString("MM/dd/yyyy");
+        twitterDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
         var twitterTime = System.DateTime.Now.ToString("hh:mm:ss");
         string[] myDateSp = twitterDay.Split('/');
-        twitter_day = int.Parse(myDateSp[1]);
+        twitter_day = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
         if (!PlayerPrefs.HasKey("TwitterDay") || twitterPressed == 0)
         {
             PlayerPrefs.SetInt("TwitterDay", twitter_day);
@@ -130,10 +133,10 @@ public class HintPopUpController : MonoBehaviour
     {
         if (MenuSceneController.isSoundOn)
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.buttonTap);
-        rewardedVideoDay = System.DateTime.Now.ToString("MM/dd/yyyy");
+        rewardedVideoDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
         var rewardedVideoTime = System.DateTime.Now.ToString("hh:mm:ss");
         string[] myDateSp = rewardedVideoDay.Split('/');
-        rewardedVideo_day = int.Parse(myDateSp[1]);
+        rewardedVideo_day = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
         // Clears today's count when the stored day differs, before the limit check below uses it.
         int rewardedVideoDayCompare = rewardedVideo_day - PlayerPrefs.GetInt("rewardedVideoDay");
         if (rewardedVideoDayCompare != 0)

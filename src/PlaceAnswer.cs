@@ -85,6 +85,7 @@ public class PlaceAnswer : MonoBehaviour
 
 	private bool hintNotReady;
 	private bool isTutorial;
+	private bool isTutorialResetting;
 
 	/// The prefab that will be instantiate and used as an empty placeholder for each letter in a word.
 	[Tooltip("The prefab that will be instantiate and used as an empty placeholder for each letter in a word.")]
@@ -125,7 +126,7 @@ public class PlaceAnswer : MonoBehaviour
 	public List<string> eachAnswers;
 
 	/// <summary>
-	/// MinSize fitting makes each row only as wide as its tiles, so the row stays centred in
+	/// PreferredSize fitting makes each row only as wide as its tiles, so the row stays centred in
 	/// tileContainer.
 	/// </summary>
 	GameObject CreateNewTileRow ()
@@ -139,7 +140,7 @@ public class PlaceAnswer : MonoBehaviour
 		rowLayout.childForceExpandWidth = false;
 		rowLayout.childForceExpandHeight = false;
 		tileRow.AddComponent <ContentSizeFitter> ();
-		tileRow.GetComponent<ContentSizeFitter> ().horizontalFit = ContentSizeFitter.FitMode.MinSize;
+		tileRow.GetComponent<ContentSizeFitter> ().horizontalFit = ContentSizeFitter.FitMode.PreferredSize;
 		return tileRow;
 	}
 
@@ -169,6 +170,8 @@ public class PlaceAnswer : MonoBehaviour
 					currentRow = CreateNewTileRow ();
 					addSpace = false;
 					currentRowWidth = 0f;
+					// The word opens the new row, so no gap is placed before it.
+					currentWordSize -= spaceBetweenWords;
 				}
 			}
 			if (addSpace) {
@@ -687,6 +690,7 @@ public class PlaceAnswer : MonoBehaviour
 	{
 		yield return new WaitForSeconds (.3f);
 		hand.transform.position = tutorial [0].transform.position;
+		isTutorialResetting = false;
 		tutorial [0].GetComponent<Image> ().sprite = tutorial [0].GetComponent<BoxAnimation> ().SelectedSprite;
 		tutorial [0].transform.GetChild (0).GetComponent<Text> ().color = Color.white;
 		num = 0;
@@ -717,7 +721,8 @@ public class PlaceAnswer : MonoBehaviour
 					num++;
 					StartCoroutine (EnableTutorialSelection (num));
 
-				} else {
+				} else if (!isTutorialResetting) {
+					isTutorialResetting = true;
 					StartCoroutine (ResetTutorial ());
 				}
 
@@ -844,7 +849,7 @@ public class PlaceAnswer : MonoBehaviour
 		// cleared below.
 		if (GameStatic.AnswerForLevel.Length > 0 && GameStatic.levelNumber > PlayerPrefs.GetInt ("Level") - 1) {
 			PlayerPrefs.SetInt ("Score", PlayerPrefs.GetInt ("Score") + GameStatic.AnswerForLevel.Length * 2);
-			bonusLevelPopUp.transform.GetChild (1).transform.Find ("TextNumber").GetComponent<Text> ().text = (PlayerPrefs.GetInt ("Score")).ToString ();
+			stageCompletePopUp.transform.GetChild (1).transform.Find ("TextNumber").GetComponent<Text> ().text = (PlayerPrefs.GetInt ("Score")).ToString ();
 			// Per-20-level score buckets; levels above 140 add to none of them.
 			if (GameStatic.levelNumber <= 20) {
 				PlayerPrefs.SetInt ("1_20", PlayerPrefs.GetInt ("1_20") + GameStatic.AnswerForLevel.Length * 2);

@@ -16,7 +16,10 @@ public class PopupController : MonoBehaviour{
 	public void Open(Action onComplete) {
 		if (isAnimating) return;
 		gameObject.SetActive(true);
-		if (popup == null) OnAnimationComplete(onComplete, true);
+		if (popup == null) {
+			OnAnimationComplete(onComplete, true);
+			return;
+		}
 		switch(animationType) {
 		case PopupAnimationType.NONE:
 			OnAnimationComplete(onComplete, true);
@@ -32,7 +35,10 @@ public class PopupController : MonoBehaviour{
 	}
 	public void Close(Action onComplete) {
 		if (isAnimating) return;
-		if (popup == null) OnAnimationComplete(onComplete, false);
+		if (popup == null) {
+			OnAnimationComplete(onComplete, false);
+			return;
+		}
 		switch(animationType) {
 		case PopupAnimationType.NONE:
 			OnAnimationComplete(onComplete, false);

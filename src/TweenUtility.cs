@@ -13,6 +13,13 @@ public class TweenUtility
     public List<MonoBehaviour> tweenerPool;
     static TweenUtility sharedUtility;
 
+    /// <summary>
+    /// The engine adds no bare MonoBehaviour, so each pooled runner is one of these.
+    /// </summary>
+    class Tweener : MonoBehaviour
+    {
+    }
+
     public TweenUtility()
     {
 
@@ -68,7 +75,7 @@ public class TweenUtility
         // SetActive(true) is what marks it busy.
         if (i == tweenerPool.Count)
         {
-            MonoBehaviour behaviour = new GameObject("Tweener").AddComponent<MonoBehaviour>();
+            MonoBehaviour behaviour = new GameObject("Tweener").AddComponent<Tweener>();
             tweenerPool.Add(behaviour);
             behaviour.gameObject.SetActive(false);
 
@@ -330,7 +337,7 @@ public class TweenUtility
         }
     }
 
-    public static void RepeatAction(MonoBehaviour tweener, Transform tweenable, IEnumerator action, int repeatCount, Action OnComplete)
+    public static void RepeatAction(MonoBehaviour tweener, Transform tweenable, Func<IEnumerator> action, int repeatCount, Action OnComplete)
     {
         MonoBehaviour behaviour = SharedUtility.GetPooledObject();
         if (behaviour == null)
@@ -343,16 +350,16 @@ public class TweenUtility
     }
 
     /// <summary>
-    /// Each pass of `action` runs on the given `tweener`, not on the pooled runner. Each pass
-    /// finishes before it is counted. At the end the pooled runner is handed back, as the other
-    /// tweens do.
+    /// Each pass runs a fresh `action()` on the given `tweener`, not on the pooled runner. Each
+    /// pass finishes before it is counted. At the end the pooled runner is handed back, as the
+    /// other tweens do.
     /// </summary>
-    IEnumerator RepeatActionCo(MonoBehaviour runner, MonoBehaviour tweener, Transform tweenable, IEnumerator action, int repeatCount, Action OnComplete)
+    IEnumerator RepeatActionCo(MonoBehaviour runner, MonoBehaviour tweener, Transform tweenable, Func<IEnumerator> action, int repeatCount, Action OnComplete)
     {
         int count = 0;
         while (count < repeatCount)
         {
-            yield return tweener.StartCoroutine(action);
+            yield return tweener.StartCoroutine(action());
             count++;
         }
         runner.gameObject.SetActive(false);

@@ -37,6 +37,8 @@ public class santaAnimation : MonoBehaviour
 			{
 				SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.santaSound);
 			}
+			// The last sprite loop may still be finishing its pass; it is stopped before a new one.
+			StopAllCoroutines();
 			StartCoroutine(SantaAnimation(santaImages));
 			StartCoroutine("SnowFall");
 		}

@@ -30,10 +30,16 @@ namespace GoogleMobileAds.Api
 
         bool loaded, shown, destroyed;
 
+        public readonly string adUnitId;
+
         /// <summary>Whether any banner is on screen: loaded, shown and not hidden or destroyed since.</summary>
         public static bool AnyShowing { get { return All.Exists(b => b.loaded && b.shown && !b.destroyed); } }
 
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { All.Add(this); }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+            All.Add(this);
+        }
 
         public void LoadAd(AdRequest request) { loaded = true; }
         public void Show() { shown = true; }
@@ -78,6 +84,9 @@ namespace GoogleMobileAds.Api
 
         bool loaded;
 
+        /// <summary>The unit ID of the last video asked for.</summary>
+        public string adUnitId;
+
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<Reward> OnAdRewarded;
 
@@ -85,6 +94,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
+            this.adUnitId = adUnitId;
             loaded = true;
             if (OnAdLoaded != null) OnAdLoaded(this, EventArgs.Empty);
         }

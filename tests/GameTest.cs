@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Example;
@@ -15,6 +16,7 @@ using Xunit;
 public abstract class GameTest : IDisposable
 {
     static readonly List<KeyValuePair<FieldInfo, object>> initial = new List<KeyValuePair<FieldInfo, object>>();
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     static GameTest()
     {
@@ -92,8 +94,18 @@ public abstract class GameTest : IDisposable
         return Engine.Objects.FirstOrDefault(go => go.name == name);
     }
 
+    /// <summary>A device whose dates read 12.14.2026, until the test ends.</summary>
+    protected static void UseDotDates()
+    {
+        CultureInfo dots = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        dots.DateTimeFormat.DateSeparator = ".";
+        CultureInfo.CurrentCulture = dots;
+    }
+
     public void Dispose()
     {
+        CultureInfo.CurrentCulture = culture;
+        Application.platform = RuntimePlatform.Android;
         Assert.True(Engine.ErrorCount == 0, string.Join("\n", Engine.Log));
     }
 }

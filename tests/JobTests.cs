@@ -55,6 +55,9 @@ public class JobTests : GameTest
     {
         Start(level: 6);
         OpenLevel(6);
+        Transform nextClue = Find("Question2").transform;
+        nextClue.localPosition = new Vector3(0, -0.1f, 0);
+        float clueLine = Find("Question1").transform.position.y;
         Run(Answer(6, 0));
         Text letter = Place.Full_Matrix_Grid[0, 2].transform.GetChild(0).GetComponent<Text>();
         int[] pulse = new int[3];
@@ -63,12 +66,18 @@ public class JobTests : GameTest
         string screen = Run("wait 0.5", "show");
         Assert.Contains("  L* _  C* \n  D* O* W  \n", screen);
         Assert.Contains("Questions: FARM ANIMAL THAT MOOS", screen);
+        Assert.True(nextClue.position.y >= clueLine);
 
         Start(level: 28);
         OpenLevel(28);
         screen = Run(Answer(28, 0), "wait 0.5", "show");
         Assert.Contains("  H  K^ E  _  \n  _  L^ I^ Y  \n", screen);
         Assert.Contains("QuestionHeader: MILK ..... ", screen);
+
+        Start(level: 6);
+        OpenLevel(6);
+        screen = Run("trace 0,2", "trace 1,1", "trace 0,0", "trace 1,0", "wait 0.5", "show");
+        Assert.Contains("  L* _  C* \n  D* O* W  \n", screen);
     }
 
     [Fact]
@@ -95,7 +104,7 @@ public class JobTests : GameTest
         Solve(20);
         string screen = Run("wait 2", "show");
         Assert.Contains("StageCompletePopup/Panel: Rocket=", screen);
-        Assert.Contains("| VENUS | StageImage=stage2", screen);
+        Assert.Contains("| VENUS | 12 | StageImage=stage2", screen);
         Assert.Contains("NotificationBar/Bar: You received 3 hints!", screen);
         Assert.Equal(3, PlayerPrefs.GetInt("Hint"));
         Assert.Contains("achievement YOUR_STAGE_1_ACHIEVEMENT_ID 100", Social.reports);
@@ -143,13 +152,22 @@ public class JobTests : GameTest
     public void FreeHintsComeFromAShareAndAVideoAndATweetRecordsTheDay()
     {
         Start(level: 2);
+        UseDotDates();
         OpenLevel(2);
         Assert.Contains("popups: FreeHintsPopup", Run("press MainCamera PressOnHint", "wait 0.5", "show"));
         Assert.Contains("NotificationBar/Bar: You received 3 hints!", Run("press FreeHintsPopup PressFbButton", "show"));
         Run("press FreeHintsPopup PressTwitterButton");
-        Assert.Equal(DateTime.Now.Day, PlayerPrefs.GetInt("TwitterDay"));
+        Assert.Equal(int.Parse(DateTime.Now.ToString("yyyyMMdd")), PlayerPrefs.GetInt("TwitterDay"));
         Assert.Contains("NotificationBar/Bar: You received 1 hint!", Run("press FreeHintsPopup PressRewardedVideoButton", "show"));
         Assert.Equal(4, PlayerPrefs.GetInt("Hint"));
+        Assert.Equal("YOUR_ANDROID_REWARDED_AD_UNIT_ID", RewardBasedVideoAd.Instance.adUnitId);
+
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Start(level: 2);
+        OpenLevel(2);
+        Run("press MainCamera PressOnHint", "wait 0.5", "press FreeHintsPopup PressRewardedVideoButton");
+        Assert.Equal("YOUR_IOS_REWARDED_AD_UNIT_ID", RewardBasedVideoAd.Instance.adUnitId);
+        Assert.Equal("YOUR_IOS_BANNER_AD_UNIT_ID", BannerView.All[0].adUnitId);
     }
 
     [Fact]
@@ -239,6 +257,10 @@ public class JobTests : GameTest
         Assert.False(FB.IsLoggedIn);
     }
 
+    class Host : MonoBehaviour
+    {
+    }
+
     static IEnumerator Pass(List<string> done)
     {
         done.Add("pass");
@@ -251,16 +273,16 @@ public class JobTests : GameTest
         Start();
         List<string> done = new List<string>();
         GameObject ball = new GameObject("ball");
-        MonoBehaviour host = ball.AddComponent<MonoBehaviour>();
+        MonoBehaviour host = ball.AddComponent<Host>();
         SpriteRenderer renderer = ball.AddComponent<SpriteRenderer>();
         Sprite last = new Sprite { name = "last" };
         TweenUtility.MoveTween(ball.transform, Vector3.zero, new Vector3(1, 2, 0), 0.3f, () => done.Add("move"));
-        TweenUtility.RepeatAction(host, ball.transform, Pass(done), 2, () => done.Add("repeat"));
+        TweenUtility.RepeatAction(host, ball.transform, () => Pass(done), 2, () => done.Add("repeat"));
         TweenUtility.SpriteAnimation(host, renderer, new[] { new Sprite(), last }, () => done.Add("sprite"));
         GTween.ScaleTo(ball, Vector3.one, new Vector3(2, 2, 2), 0.3f, () => done.Add("scale"));
         GTween.StopTween(GTween.MoveTo(new GameObject("other"), Vector3.zero, Vector3.one, 0.1f, () => done.Add("stopped")));
         Engine.Run(0.5f);
-        Assert.Equal(new[] { "move", "pass", "repeat", "scale", "sprite" }, done.OrderBy(d => d));
+        Assert.Equal(new[] { "move", "pass", "pass", "repeat", "scale", "sprite" }, done.OrderBy(d => d));
         Assert.Equal(new Vector3(1, 2, 0), ball.transform.localPosition);
         Assert.Equal(new Vector3(2, 2, 2), ball.transform.localScale);
         Assert.Same(last, renderer.sprite);

@@ -105,7 +105,7 @@ public class RuleTests : GameTest
         OpenLevel(100);
         Solve(100);
         string screen = Run("wait 4", "show");
-        Assert.Contains("| SATURN | StageImage=stage5", screen);
+        Assert.Contains("| SATURN | 52 | StageImage=stage5", screen);
         Assert.Contains("hints: 3, unlocked level: 101", screen);
         Assert.Contains("achievement YOUR_STAGE_5_ACHIEVEMENT_ID 100", Social.reports);
         screen = Run("press MainCamera PressSelectOnStageCompletionPopUp", "show");
@@ -135,7 +135,7 @@ public class RuleTests : GameTest
         for (int i = 0; i < 6; i++) Run("press FreeHintsPopup PressRewardedVideoButton");
         Assert.Equal(8, PlayerPrefs.GetInt("Hint"));
         Assert.True(Find("Video").transform.GetChild(0).GetComponent<Image>().enabled);
-        PlayerPrefs.SetInt("FacebookDay", DateTime.Now.Day % 28 + 1);
+        PlayerPrefs.SetInt("FacebookDay", int.Parse(DateTime.Now.AddDays(-1).ToString("yyyyMMdd")));
         Run("press MainCamera PressCrossFreeHintPopUp", "wait 0.5", "press MainCamera PressOnFreeHint", "press FreeHintsPopup PressFbButton");
         Assert.Equal(11, PlayerPrefs.GetInt("Hint"));
     }

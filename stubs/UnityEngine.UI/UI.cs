@@ -42,7 +42,7 @@ namespace UnityEngine.UI
 
     public sealed class ContentSizeFitter : Behaviour
     {
-        public enum FitMode { MinSize }
+        public enum FitMode { PreferredSize }
 
         public FitMode horizontalFit;
     }

@@ -90,6 +90,12 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
+            // As in Unity, only a class derived from MonoBehaviour can be added, not the base itself.
+            if (type == typeof(MonoBehaviour))
+            {
+                Debug.LogError("AddComponent asking for the MonoBehaviour base class on '" + name + "'");
+                return null;
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);
@@ -157,6 +163,8 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.routine == routine); }
+
+        public void StopAllCoroutines() { Engine.StopCoroutines(c => c.owner == this); }
 
         public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time); }
     }
