@@ -860,12 +860,10 @@ public class AnswerCheck : MonoBehaviour
                 if (isSwipe && answer != GameStatic.AnswerForLevel)
                 {
                     isSwipe = false;
-                    bool isPressingHint = false;
                     while (selectedAnswerList.Count > 0)
                     {
                         if (selectedAnswerList[selectedAnswerList.Count - 1].gameObject.GetComponent<BoxAnimation>().isPressingHint)
                         {
-                            isPressingHint = true;
                             break;
                         }
 
@@ -908,12 +906,7 @@ public class AnswerCheck : MonoBehaviour
                 }
                 if (totalCount > 0)
                 {
-                    bool isCorrect = false;
-                    if (!isCorrect)
-                    {
-                        gameObject.GetComponent<PlaceAnswer>().ansCount = gameObject.GetComponent<PlaceAnswer>().answer3X3.Length;
-                    }
-
+                    gameObject.GetComponent<PlaceAnswer>().ansCount = gameObject.GetComponent<PlaceAnswer>().answer3X3.Length;
                 }
 
                 // A tap is a release on the same tile as the press, with no swipe in between.
@@ -1039,12 +1032,10 @@ public class AnswerCheck : MonoBehaviour
             else
             {
                 isSwipe = false;
-                bool isPressingHint = false;
                 while (selectedAnswerList.Count > 0)
                 {
                     if (selectedAnswerList[selectedAnswerList.Count - 1].gameObject.GetComponent<BoxAnimation>().isPressingHint)
                     {
-                        isPressingHint = true;
                         break;
                     }
 

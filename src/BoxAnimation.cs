@@ -249,7 +249,6 @@ public class BoxAnimation : MonoBehaviour
     IEnumerator ScalingFont()
     {
 
-        int i = 120;
         gameObject.transform.GetChild(0).GetComponent<Text>().fontSize = 140;
         yield return new WaitForEndOfFrame();
         gameObject.transform.GetChild(0).GetComponent<Text>().fontSize = 160;

@@ -115,7 +115,6 @@ public class HintPopUpController : MonoBehaviour
         if (MenuSceneController.isSoundOn)
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.buttonTap);
         twitterDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-        var twitterTime = System.DateTime.Now.ToString("hh:mm:ss");
         string[] myDateSp = twitterDay.Split('/');
         twitter_day = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
         if (!PlayerPrefs.HasKey("TwitterDay") || twitterPressed == 0)
@@ -134,7 +133,6 @@ public class HintPopUpController : MonoBehaviour
         if (MenuSceneController.isSoundOn)
             SoundController.Instance.GetComponent<AudioSource>().PlayOneShot(SoundController.Instance.buttonTap);
         rewardedVideoDay = System.DateTime.Now.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture);
-        var rewardedVideoTime = System.DateTime.Now.ToString("hh:mm:ss");
         string[] myDateSp = rewardedVideoDay.Split('/');
         rewardedVideo_day = int.Parse(myDateSp[2] + myDateSp[0] + myDateSp[1]);
         // Clears today's count when the stored day differs, before the limit check below uses it.

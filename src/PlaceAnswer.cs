@@ -352,7 +352,6 @@ public class PlaceAnswer : MonoBehaviour
 		} else {
 			block3X3Dimension = 2f * block3X3.transform.localScale.x;
 		}
-		int maxAnswerLength = 0, maxString = 0;
 		for (int k = 0; k < grid; k++) {
 			for (int l = 0; l < grid; l++) {
 
@@ -399,7 +398,6 @@ public class PlaceAnswer : MonoBehaviour
 			int randomLetter2 = int.Parse (given_position [k].Substring (1, 1));
 			serialList.Add (Full_Matrix_Grid [randomLetter1, randomLetter2]);
 		}
-		List<GameObject> list4OnlyAnswer = new List<GameObject> ();
 		for (int q = 0; q < finalAnswer.Length; q++) {
 			int randomLetter1 = int.Parse (given_position [q].Substring (0, 1));
 			int randomLetter2 = int.Parse (given_position [q].Substring (1, 1));
@@ -983,18 +981,6 @@ public class PlaceAnswer : MonoBehaviour
 
 	public void PressSelectOnBonusLevelPopUp ()
 	{
-		int z = PlayerPrefs.GetInt ("Level");
-		int reLaunchVideoTimes;
-		if (z <= 100) {
-			reLaunchVideoTimes = 4;
-		} else if (z > 100 && z <= 200) {
-			reLaunchVideoTimes = 3;
-		} else if (z > 200 && z <= 300) {
-			reLaunchVideoTimes = 2;
-		} else {
-			reLaunchVideoTimes = 1;
-		}
-		reLaunchVideoTimes = 1;
 		bonusLevelPopUp.SetActive (false);
 		StopCoroutine (RocketLevelCompletePopUp (rocket));
 		GameStatic.levelNumber++;
@@ -1008,18 +994,6 @@ public class PlaceAnswer : MonoBehaviour
 
 	public void PressSelectOnStageCompletionPopUp ()
 	{
-		int z = PlayerPrefs.GetInt ("Level");
-		int reLaunchVideoTimes;
-		if (z <= 100) {
-			reLaunchVideoTimes = 4;
-		} else if (z > 100 && z <= 200) {
-			reLaunchVideoTimes = 3;
-		} else if (z > 200 && z <= 300) {
-			reLaunchVideoTimes = 2;
-		} else {
-			reLaunchVideoTimes = 1;
-		}
-		reLaunchVideoTimes = 1;
 		stageCompletePopUp.SetActive (false);
 		StopCoroutine (RocketStageCompletePopUp (rocket));
 		GameStatic.levelNumber++;
@@ -1172,24 +1146,6 @@ public class PlaceAnswer : MonoBehaviour
 				canRemove = false;
 			}
 
-			int answeredCount;
-			answeredCount = 0;
-			for (int j = 0; j < grid; j++) {
-				for (int k1 = 0; k1 < grid; k1++) {
-					// answer goes to the Space which is wait for answer && the answer has to be correct ..
-					if (Full_Matrix_Grid [j, k1].gameObject.GetComponent<BoxAnimation> ().isAnswered || Full_Matrix_Grid [j, k1].gameObject.GetComponent<BoxAnimation> ().isPressingHint || (Full_Matrix_Grid [j, k1].gameObject.GetComponent<BoxAnimation> ().isSelected && Full_Matrix_Grid [j, k1].gameObject.GetComponent<BoxAnimation> ().isCorrect)) {
-						answeredCount++;
-					}
-
-				}
-			}
-			int finalCount;
-			finalCount = 0;
-			for (int j = 0; j < GameStatic.dashCompare.Length; j++) {
-				if (GameStatic.dashCompare [j].ToString ().ToUpper () == "_") {
-					finalCount++;
-				}
-			}
 			// Find the answer index to reveal. With nothing selected, it is the first position in
 			// dashCompare that holds a letter A–Z. Otherwise it is one past the selection, counted
 			// from the last hinted box. Example: last hinted box at index 2, 4 boxes selected, 3
@@ -1211,18 +1167,6 @@ public class PlaceAnswer : MonoBehaviour
 				}
 			}
 
-			string stringValue = string.Empty;
-			int which_one = 0;
-			for (int j = 0; j < GameStatic.dashCompare.Length; j++) {
-				if (which_one == 0) {
-					if (ExistsInListString (all_new_char, GameStatic.dashCompare [j].ToString ().ToUpper ())) {
-						stringValue = stringValue + "_";
-						which_one++;
-						continue;
-					}
-				} 
-				stringValue = stringValue + GameStatic.dashCompare [j].ToString ().ToUpper ();
-			}
 			// An index at or past the end means the whole answer is revealed. In that case no box
 			// changes and no hint is spent.
 			if (hintCount < onlyAnswer.Count) {
