@@ -206,9 +206,9 @@ public class AnswerCheck : MonoBehaviour
                 {
                     for (int j = 0; j < LoadDatabase.allQuestionsList[i].answer.Count; j++)
                     {
-                        if (!ExistsInStringList(GameStatic.answersPerQuestions, LoadDatabase.allQuestionsList[i].answer[j].ToString().ToUpper()))
+                        if (!ExistsInStringList(GameStatic.answersPerQuestions, LoadDatabase.allQuestionsList[i].answer[j].ToUpper()))
                         {
-                            GameStatic.answersPerQuestions.Add(LoadDatabase.allQuestionsList[i].answer[j].ToString().ToUpper());
+                            GameStatic.answersPerQuestions.Add(LoadDatabase.allQuestionsList[i].answer[j].ToUpper());
                         }
                     }
 
@@ -389,7 +389,7 @@ public class AnswerCheck : MonoBehaviour
                                 }
                                 // ansCount becomes the length of the current question's first
                                 // answer.
-                                gameObject.GetComponent<PlaceAnswer>().ansCount = LoadDatabase.allQuestionsList[GameStatic.question_id].answer[0].ToString().Length;
+                                gameObject.GetComponent<PlaceAnswer>().ansCount = LoadDatabase.allQuestionsList[GameStatic.question_id].answer[0].Length;
                                 // After trimming, the answer string is rebuilt from the remaining
                                 // tiles so that letters and tiles stay in step.
                                 answer = "";

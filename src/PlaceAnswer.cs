@@ -159,7 +159,7 @@ public class PlaceAnswer : MonoBehaviour
 		float currentRowWidth = 0f;
 		GameObject currentRow = CreateNewTileRow ();
 		for (int i = 0; i < listOfWords.Count; ++i) {
-			string currentWord = (string)listOfWords [i];
+			string currentWord = listOfWords [i];
 			float currentWordSize = currentWord.Length * tileSize + (currentWord.Length - 1) * spaceBetweenLetters;
 			if (addSpace) {
 				currentWordSize += spaceBetweenWords;
@@ -183,7 +183,7 @@ public class PlaceAnswer : MonoBehaviour
 
 			for (int j = 0; j < currentWord.Length; ++j) {
 				GameObject block;
-				block = Instantiate (this._blocks) as GameObject;
+				block = Instantiate (this._blocks);
 				block.transform.SetParent (currentRow.transform, false);
 				block.transform.localScale = Vector3.one;
 				block.gameObject.SetActive (true);
@@ -297,9 +297,9 @@ public class PlaceAnswer : MonoBehaviour
 					given_position = LoadDatabase.allQuestionsList [i].pattern.Split (',');
 				}
 				for (int z = 0; z < LoadDatabase.allQuestionsList [i].answer.Count; z++) {
-					answer3X3 += LoadDatabase.allQuestionsList [i].answer [z].ToString ().ToUpper ();
-					eachAnswers.Add (LoadDatabase.allQuestionsList [i].answer [z].ToString ().ToUpper ());
-					blockString = blockString + LoadDatabase.allQuestionsList [i].answer [z].ToString ().ToUpper () + " ";
+					answer3X3 += LoadDatabase.allQuestionsList [i].answer [z].ToUpper ();
+					eachAnswers.Add (LoadDatabase.allQuestionsList [i].answer [z].ToUpper ());
+					blockString = blockString + LoadDatabase.allQuestionsList [i].answer [z].ToUpper () + " ";
 				}
 				if (questionType == "B") {
 				}
@@ -355,7 +355,7 @@ public class PlaceAnswer : MonoBehaviour
 		for (int k = 0; k < grid; k++) {
 			for (int l = 0; l < grid; l++) {
 
-				GameObject instantiatedGO = (GameObject)Instantiate (block3X3);
+				GameObject instantiatedGO = Instantiate (block3X3);
 				instantiatedGO.SetActive (true);
 				instantiatedGO.transform.position = new Vector3 (block3X3PrevPos.x + l * (block3X3Dimension + offset3X3), block3X3PrevPos.y - k * (block3X3Dimension + offset3X3), block3X3PrevPos.z);
 				// SetParent keeps the world position computed above. The scale is reset to 1

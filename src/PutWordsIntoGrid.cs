@@ -145,9 +145,9 @@ public class PutWordsIntoGrid : MonoBehaviour {
                 pattern = LoadDatabase.allQuestionsList[q].pattern.Split(","[0]);
                 for (int c = 0; c < LoadDatabase.allQuestionsList[q].answer.Count; c++)
                 {
-                    answer3X3 += LoadDatabase.allQuestionsList[q].answer[c].ToString().ToUpper();
+                    answer3X3 += LoadDatabase.allQuestionsList[q].answer[c].ToUpper();
                     // Each letter is followed by a space, so the answer "cat" gives "C A T ".
-                    blockString = blockString + LoadDatabase.allQuestionsList[q].answer[c].ToString().ToUpper() + " ";
+                    blockString = blockString + LoadDatabase.allQuestionsList[q].answer[c].ToUpper() + " ";
                 }
             }
         }
