@@ -336,10 +336,10 @@ public class PlaceAnswer : MonoBehaviour
 		// many entries as answer letters. If two entries name the same cell, the later letter
 		// wins.
 		for (int k = 0; k < finalAnswer.Length; k++) {
-			int randomLetter1 = int.Parse (given_position [k].Substring (0, 1));
-			int randomLetter2 = int.Parse (given_position [k].Substring (1, 1));
+			int row = int.Parse (given_position [k].Substring (0, 1));
+			int col = int.Parse (given_position [k].Substring (1, 1));
 
-			attached_string [randomLetter1, randomLetter2] = finalAnswer [k].ToString ();
+			attached_string [row, col] = finalAnswer [k].ToString ();
 
 		}
 		ansCount = answer3X3.Length;
@@ -394,18 +394,18 @@ public class PlaceAnswer : MonoBehaviour
 		}
 		// Answer cells in answer order, limited by both the pattern and the answer length.
 		for (int k = 0; k < given_position.Length && k < answer3X3.Length; k++) {
-			int randomLetter1 = int.Parse (given_position [k].Substring (0, 1));
-			int randomLetter2 = int.Parse (given_position [k].Substring (1, 1));
-			serialList.Add (Full_Matrix_Grid [randomLetter1, randomLetter2]);
+			int row = int.Parse (given_position [k].Substring (0, 1));
+			int col = int.Parse (given_position [k].Substring (1, 1));
+			serialList.Add (Full_Matrix_Grid [row, col]);
 		}
 		for (int q = 0; q < finalAnswer.Length; q++) {
-			int randomLetter1 = int.Parse (given_position [q].Substring (0, 1));
-			int randomLetter2 = int.Parse (given_position [q].Substring (1, 1));
+			int row = int.Parse (given_position [q].Substring (0, 1));
+			int col = int.Parse (given_position [q].Substring (1, 1));
 
 
-			onlyAnswer.Add (grid_Matrix [randomLetter1, randomLetter2]);
+			onlyAnswer.Add (grid_Matrix [row, col]);
 			// index is the letter's position in the combined answer string.
-			grid_Matrix [randomLetter1, randomLetter2].gameObject.GetComponent<BoxMatrix> ().index = q;
+			grid_Matrix [row, col].gameObject.GetComponent<BoxMatrix> ().index = q;
 
 		}
 		GameStatic.dashCompare = string.Empty;
@@ -636,13 +636,13 @@ public class PlaceAnswer : MonoBehaviour
 		tutorial = new List<GameObject> ();
 		if (GameStatic.levelNumber == 1) {
 			string[] given_position = new string[grid * grid];
-			List<GameObject> e4L = new List<GameObject> ();
+			List<GameObject> tutorialCells = new List<GameObject> ();
 			// The tutorial reads the pattern of database row 0, so level 1 must be the first row.
 			given_position = LoadDatabase.allQuestionsList [0].pattern.Split (',');
 			for (int j = 0; j < given_position.Length; j++) {
-				int randomLetter1 = int.Parse (given_position [j].Substring (0, 1));
-				int randomLetter2 = int.Parse (given_position [j].Substring (1, 1));
-				e4L.Add (grid_Matrix [randomLetter1, randomLetter2]);
+				int row = int.Parse (given_position [j].Substring (0, 1));
+				int col = int.Parse (given_position [j].Substring (1, 1));
+				tutorialCells.Add (grid_Matrix [row, col]);
 			}
 			// Cell (0,0) must hold an answer letter on level 1, because filler cells stay null in
 			// grid_Matrix.
@@ -651,13 +651,13 @@ public class PlaceAnswer : MonoBehaviour
 			boxSet.SetActive (false);
 			tutorialPanel.transform.localScale = boxSet.transform.localScale;
 			tutorialPanel.transform.position = boxSet.transform.position;
-			for (int j = 0; j < e4L.Count; j++) {
+			for (int j = 0; j < tutorialCells.Count; j++) {
 				// Copies are placed on tutorialPanel with colliders and BoxAnimation off, so they
 				// cannot be traced. The real grid stays hidden until PressTutorial.
-				GameObject temp = Instantiate (e4L [j]);
+				GameObject temp = Instantiate (tutorialCells [j]);
 				temp.transform.parent = tutorialPanel.transform;
 				temp.transform.localScale = scale;
-				temp.transform.position = e4L [j].transform.position;
+				temp.transform.position = tutorialCells [j].transform.position;
 				temp.GetComponent<Image> ().enabled = true;
 				temp.GetComponent<Image> ().color = Color.white;
 				temp.GetComponent<BoxCollider> ().enabled = false;
@@ -1047,7 +1047,7 @@ public class PlaceAnswer : MonoBehaviour
 
 	public void PressOnHint ()
 	{
-		int hintcount = PlayerPrefs.GetInt ("Hint");
+		int hintsLeft = PlayerPrefs.GetInt ("Hint");
 
 		// Taps during the cooldown or while the grid is still scaling up are ignored.
 		// lastHintUseTime is set only after this check, so ignored taps do not extend the
@@ -1064,7 +1064,7 @@ public class PlaceAnswer : MonoBehaviour
 		bool canRemove = true;
 
 		// With no hints left, hide the grid and open the free-hints popup instead.
-		if (hintcount <= 0) {
+		if (hintsLeft <= 0) {
 			boxSet.SetActive (false);
 			freeHIntsPopUp.GetComponent<PopupController>().Open() ;
 
@@ -1072,7 +1072,7 @@ public class PlaceAnswer : MonoBehaviour
 		}
 		// Only when anserCount is not zero, give Hint ...
 
-		else if (ansCount >= 0 && hintcount > 0 && GameStatic.isQuestionset) {
+		else if (ansCount >= 0 && hintsLeft > 0 && GameStatic.isQuestionset) {
 
 			// Using a hint ends the first-level tutorial.
 			PressTutorial ();
@@ -1206,7 +1206,7 @@ public class PlaceAnswer : MonoBehaviour
 				hintCount++;
 				ansCount--;
 				// Spends one hint from the count read on entry.
-				PlayerPrefs.SetInt ("Hint", hintcount - 1);
+				PlayerPrefs.SetInt ("Hint", hintsLeft - 1);
 				if (gameObject.GetComponent<AnswerCheck> ().tapObjects.Count > 0 && gameObject.GetComponent<AnswerCheck> ().tapObjects.Count != gameObject.GetComponent<AnswerCheck> ().selectedAnswerList.Count) {
 					canRemove = false;
 					gameObject.GetComponent<AnswerCheck> ().tapObjects.Clear ();
@@ -1215,10 +1215,10 @@ public class PlaceAnswer : MonoBehaviour
 			}
 		}
 		// Shows the count read on entry. Update rewrites this label from PlayerPrefs every frame.
-		if (hintcount <= 1) {
-			hint_no.text = hintcount + " HINT";
-		} else if (hintcount > 1) {
-			hint_no.text = hintcount + " HINTS";
+		if (hintsLeft <= 1) {
+			hint_no.text = hintsLeft + " HINT";
+		} else if (hintsLeft > 1) {
+			hint_no.text = hintsLeft + " HINTS";
 		}
 
 	}
