@@ -26,7 +26,7 @@ public class Anim : MonoBehaviour
 				yield return null;
 			}
 			// Snaps to exactly 1, since the summed steps can land slightly above it.
-			objToBeAnimated.transform.localScale = new Vector3 (1, 1, 1);
+			objToBeAnimated.transform.localScale = Vector3.one;
 		} else {
 			objToBeAnimated.GetComponent<RectTransform> ().pivot = new Vector2 (0.5f, 0f);
 			objToBeAnimated.transform.localScale = new Vector3 (1, 0, 1);
@@ -34,7 +34,7 @@ public class Anim : MonoBehaviour
 			objToBeAnimated.transform.localScale = objToBeAnimated.transform.localScale + new Vector3 (0, 0.05f, 0);
 				yield return null;
 			}
-			objToBeAnimated.transform.localScale = new Vector3 (1, 1, 1);
+			objToBeAnimated.transform.localScale = Vector3.one;
 		}
 
 		if (OnComplete != null) {

@@ -238,7 +238,7 @@ public class PlaceAnswer : MonoBehaviour
 			levelNumber.SetActive (false);
 		}
 		// Twenty levels per section: levels 1–20 give 0, 21–40 give 1, level 41 gives 2.
-		current_LevelSection = (GameStatic.levelNumber - 1) / 20;
+		current_LevelSection = (GameStatic.levelNumber - 1) / GameDataStorage.Instance.levelsPerStage;
 
 		AdmobAdController.Instance.LoadInterstitial ();
 
@@ -361,7 +361,7 @@ public class PlaceAnswer : MonoBehaviour
 				// SetParent keeps the world position computed above. The scale is reset to 1
 				// afterwards and then reduced per ratio.
 				instantiatedGO.transform.SetParent (boxSet.transform);
-				instantiatedGO.transform.localScale = new Vector3 (1f, 1f, 1f);
+				instantiatedGO.transform.localScale = Vector3.one;
 				if (ratio == 4)
 					instantiatedGO.transform.localScale -= new Vector3 (0.1f, 0.1f, 0.0f);
 
@@ -624,7 +624,7 @@ public class PlaceAnswer : MonoBehaviour
 		#region HIGH IMPLEMENTATION
 		for (int i = 0; i < grid; i++) {
 			for (int j = 0; j < grid; j++) {
-				Full_Matrix_Grid [i, j].gameObject.transform.localScale = new Vector3 (0f, 0f, 0f);
+				Full_Matrix_Grid [i, j].gameObject.transform.localScale = Vector3.zero;
 				Full_Matrix_Grid [i, j].gameObject.SetActive (true);
 				Full_Matrix_Grid [i, j].gameObject.GetComponent<ScaleUpBox> ().Scaling (maxScale);
 			}
@@ -813,10 +813,10 @@ public class PlaceAnswer : MonoBehaviour
 		} else {
 	
 			// Every 20th level shows the stage popup instead of the level popup.
-			if (GameStatic.levelNumber % 20 != 0) {
+			if (GameStatic.levelNumber % GameDataStorage.Instance.levelsPerStage != 0) {
 
 				ActiveBonusPopUp ();   
-			} else if (GameStatic.levelNumber % 20 == 0) {
+			} else if (GameStatic.levelNumber % GameDataStorage.Instance.levelsPerStage == 0) {
 				ActiveStageCOmpletionPopup ();
 				GameStatic.currentStage++;
 
@@ -840,8 +840,8 @@ public class PlaceAnswer : MonoBehaviour
 		levelImage.sprite = GameDataStorage.Instance.levelImages [bonusImageIndex];
 
 		// Level has not been incremented yet, so Level 20 gives allstages[1].
-		stageCompletePopUp.gameObject.transform.GetChild (1).transform.Find ("StageText").GetComponent<Text> ().text = allstages [(PlayerPrefs.GetInt ("Level") / 20)].ToUpper ();
-		PlayerPrefs.SetString ("CurrentStage", allstages [(PlayerPrefs.GetInt ("Level") / 20)]);
+		stageCompletePopUp.gameObject.transform.GetChild (1).transform.Find ("StageText").GetComponent<Text> ().text = allstages [(PlayerPrefs.GetInt ("Level") / GameDataStorage.Instance.levelsPerStage)].ToUpper ();
+		PlayerPrefs.SetString ("CurrentStage", allstages [(PlayerPrefs.GetInt ("Level") / GameDataStorage.Instance.levelsPerStage)]);
 
 		// Credit is given only on the newest level, and only once, because AnswerForLevel is
 		// cleared below.
@@ -1021,7 +1021,7 @@ public class PlaceAnswer : MonoBehaviour
 		// Net change is -19, which replays the stage just finished from its first level; after
 		// level 40 this gives 21.
 		GameStatic.levelNumber++;
-		GameStatic.levelNumber -= 20;
+		GameStatic.levelNumber -= GameDataStorage.Instance.levelsPerStage;
 
 		Application.LoadLevel ("GamePlay");
 		boxSet.SetActive (true);

@@ -50,18 +50,18 @@ public class PreLevelSceneController : MonoBehaviour {
 		int level_current = PlayerPrefs.GetInt("Level");
 		for (int i = 0; i < level_scene.transform.GetChild(2).transform.GetChild(0).transform.childCount; ++i) {
 			level_scene.transform.GetChild(2).transform.GetChild(0).transform.GetChild(i).gameObject.SetActive(true);
-			if (GameStatic.CurrentLevelSection * 20 + i + 1 > level_current) {
+			if (GameStatic.CurrentLevelSection * GameDataStorage.Instance.levelsPerStage + i + 1 > level_current) {
 				level_scene.transform.GetChild(2).transform.GetChild(0).transform.GetChild(i).GetComponent<Button>().enabled = false;
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (4).gameObject.SetActive (true);
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (1).GetComponent<Text> ().text = "NOT SOLVED";
 
 			}
-			else if (GameStatic.CurrentLevelSection * 20 + i + 1 == level_current) {
+			else if (GameStatic.CurrentLevelSection * GameDataStorage.Instance.levelsPerStage + i + 1 == level_current) {
 				level_scene.transform.GetChild(2).transform.GetChild(0).transform.GetChild(i).GetComponent<Button>().enabled = true;
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (4).gameObject.SetActive (false);
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (1).GetComponent<Text> ().text = "NOT SOLVED";
 			}
-			else if (GameStatic.CurrentLevelSection * 20 + i + 1 < level_current) {
+			else if (GameStatic.CurrentLevelSection * GameDataStorage.Instance.levelsPerStage + i + 1 < level_current) {
 				level_scene.transform.GetChild(2).transform.GetChild(0).transform.GetChild(i).GetComponent<Button>().enabled = true; 
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (4).gameObject.SetActive (false);
 				level_scene.transform.GetChild (2).transform.GetChild (0).transform.GetChild (i).transform.GetChild (1).GetComponent<Text> ().text = "SOLVED";

@@ -181,7 +181,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     gameObj.transform.SetParent(transform);
                     // SetParent keeps world scale by default, which changes local scale under a
                     // scaled canvas. Resetting it to 1 lets the layout's cell size govern.
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     // Cells are added row by row, so a cell's list index is i * size + j.
@@ -206,7 +206,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);
@@ -228,7 +228,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);
@@ -251,7 +251,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);
@@ -274,7 +274,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);
@@ -298,7 +298,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);
@@ -322,7 +322,7 @@ public class PutWordsIntoGrid : MonoBehaviour {
                     GameObject gameObj = Instantiate(eachBox);
                     gameObj.SetActive(true);
                     gameObj.transform.SetParent(transform);
-                    gameObj.transform.localScale = new Vector3(1, 1, 1);
+                    gameObj.transform.localScale = Vector3.one;
                     gameObj.GetComponent<BoxMatrix>().i = i;
                     gameObj.GetComponent<BoxMatrix>().j = j;
                     wholeAnswer.Add(gameObj);

@@ -10,7 +10,7 @@ public class ScaleUpBox : MonoBehaviour {
 	IEnumerator ScalingUp(float maxScale){
 		GetComponent<Image>().enabled = true;
 		transform.GetChild(0).GetComponent<Text>().enabled = true;
-		transform.localScale = new Vector3(0,0,0);
+		transform.localScale = Vector3.zero;
 		// Grows by 0.1 per frame, so maxScale 1 takes about ten frames. The final line snaps any
 		// overshoot back.
 		while(transform.localScale.x<maxScale){
